@@ -1,11 +1,8 @@
-using debug;
-using Facebook.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Runs the guided first match: deals preset hands, makes the AI lead, and on turns 1 and 3 dims

@@ -1,4 +1,3 @@
-using debug;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -1,4 +1,3 @@
-using debug;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
