@@ -81,22 +81,19 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: Start where due, Update, the coroutines that are ready, then a requested scene load.</summary>
+        /// <summary>
+        /// One frame: Start where due, Update, the coroutines that are ready. A scene load requested before the frame is
+        /// taken at its start; one requested during it, at its end, followed by the new scene's Start.
+        /// </summary>
         public static void Step()
         {
+            if (pending != null) Load(pending);
             frame++;
             Time.deltaTime = step * Time.timeScale;
             now += Time.deltaTime;
             Time.time = (float)now;
             behaviours.RemoveAll(b => b.destroyed);
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (b.awoken && !b.started && Live(b))
-                {
-                    b.started = true;
-                    Call(b.start);
-                }
-            }
+            StartDue();
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (b.started && Live(b)) Call(b.update);
@@ -105,7 +102,21 @@ namespace UnityEngine
             {
                 if (!c.done && Ready(c)) Advance(c);
             }
-            if (pending != null) Load(pending);
+            if (pending == null) return;
+            Load(pending);
+            StartDue();
+        }
+
+        static void StartDue()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (b.awoken && !b.started && Live(b))
+                {
+                    b.started = true;
+                    Call(b.start);
+                }
+            }
         }
 
         public static void Run(float seconds)
