@@ -114,10 +114,10 @@ public static class Scenes
 
         Transform play = (game.gob_GamePlay = Obj("gob_GamePlay", canvas)).transform;
         Transform end = (game.gob_EndGame = Obj("gob_EndGame", canvas, false)).transform;
-        game.btn_Pass = Btn("btn_Pass", play, null).gameObject;
-        game.btn_Next = Btn("btn_Next", end, null).gameObject;
-        game.btn_Replay = Btn("btn_Replay", end, null).gameObject;
-        game.btn_Home = Btn("btn_Home", end, null).gameObject;
+        game.btn_Pass = Btn("btn_Pass", play, game.ButtonPass).gameObject;
+        game.btn_Next = Btn("btn_Next", end, game.ButtonNext).gameObject;
+        game.btn_Replay = Btn("btn_Replay", end, game.ButtonReplay).gameObject;
+        game.btn_Home = Btn("btn_Home", end, game.ButtonHome).gameObject;
         game.gob_Resuft = Img("gob_Resuft", play, false).gameObject;
         game.gob_Penati = Img("gob_Penati", play, false).gameObject;
         game.gob_Doubling = Img("gob_Doubling", play, false).gameObject;
@@ -192,7 +192,7 @@ public static class Scenes
         GameObject o = Img(name, parent).gameObject;
         o.AddComponent<PressButton2>();
         Button button = o.AddComponent<Button>();
-        if (click != null) button.onClick.AddListener(click);
+        button.onClick.AddListener(click);
         return button;
     }
 

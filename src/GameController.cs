@@ -1880,4 +1880,102 @@ public class GameController : MonoBehaviour
                 break;
         }
     }
+
+    /// <summary>
+    /// Back to the bracket, which shows the next opponent.
+    /// </summary>
+    public void ButtonNext()
+    {
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            SoundManager.Instance.buttonClick.Play();
+        }
+
+        SceneManager.LoadScene("Mode");
+    }
+
+    /// <summary>
+    /// The same match again, through the loading scene.
+    /// </summary>
+    public void ButtonReplay()
+    {
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            SoundManager.Instance.buttonClick.Play();
+        }
+
+        SceneManager.LoadScene("Loadding");
+    }
+
+    public void ButtonHome()
+    {
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            SoundManager.Instance.buttonClick.Play();
+        }
+
+        SceneManager.LoadScene("Menu");
+    }
+
+    /// <summary>
+    /// The player declines to double: the cards on the table go to the AI, as when the player has no card to double
+    /// with. The hand stays unplayable while they go.
+    /// </summary>
+    public void ButtonPass()
+    {
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            SoundManager.Instance.buttonClick.Play();
+        }
+
+        isHideButtonPass = false;
+        isPlayerUpCard = false;
+        StartCoroutine(PassCards());
+    }
+
+    IEnumerator PassCards()
+    {
+        gob_Resuft.SetActive(true);
+        isHideDouble = true;
+        gob_Resuft.GetComponent<Image>().sprite = sp_Lost;
+        yield return new WaitForSeconds(0.5f);
+        for (int i = 0; i < listUpCards.Count; i++)
+        {
+            Vector3 tf_CardScore_AI = tf_Score[1].position;
+            yield return new WaitForSeconds(0.5f);
+            iTween.RotateBy(listUpCards[i], iTween.Hash("y", 0.5f, "easeType", "Linear", "time", 0.4f));
+            listUpCards[i].GetComponent<UICart>().notUpCard.SetActive(true);
+            iTween.MoveTo(listUpCards[i], iTween.Hash("position", tf_CardScore_AI, "easeType", "Linear", "time", 0.4f, "loopType", "none"));
+            listScoreAI.Add(listUpCards[i]);
+        }
+        yield return new WaitForSeconds(0.5f);
+        gob_Resuft.SetActive(false);
+        yield return new WaitForSeconds(0.2f);
+        if (turn <= 18)
+        {
+            turn++;
+            if (turn <= 18) txt_Time.text = turn + "/18";
+            else txt_Time.text = "FULLTIME";
+        }
+        yield return new WaitForSeconds(0.25f);
+        for (int i = 0; i < listUpCards.Count; i++)
+        {
+            listUpCards[i].transform.SetParent(tf_SquadAI2, true);
+        }
+        listUpCards.Clear();
+        isHideDouble = false;
+        doubleCardAI = false;
+        doubleCardPlayer = false;
+        // The side that did not lead this exchange leads the next one.
+        if (playUpBefore == 0)
+        {
+            isAIUpCard = turn <= 18;
+            playUpBefore = 1;
+        }
+        else
+        {
+            isPlayerUpCard = turn <= 18;
+            playUpBefore = 0;
+        }
+    }
 }

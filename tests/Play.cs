@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +44,60 @@ static class Play
         Tap(modeButton);
         Tap("Button Play");
         Wait(3.1f);
+    }
+
+    public static GameController Game => GameController.instance;
+
+    /// <summary>Past the tutorial into a match, dealt, with the lead given to the player (0) or the AI (1).</summary>
+    public static void ToDealt(string modeButton = "Button Beginer", int lead = 0)
+    {
+        PlayerPrefs.SetInt("toturial", 1);
+        ToMatch(modeButton);
+        Assert.True(Until(() => GameController.isPlayerUpCard || GameController.isAIUpCard));
+        GameController.playUpBefore = lead;
+        GameController.isPlayerUpCard = lead == 0;
+        GameController.isAIUpCard = lead == 1;
+    }
+
+    /// <summary>Makes a card read as a card of that country and score.</summary>
+    public static UICart Set(GameObject card, string country, int score)
+    {
+        UICart ui = card.GetComponent<UICart>();
+        ui.txt_Country.text = country;
+        ui.scoreCard = score;
+        return ui;
+    }
+
+    public static void TapCard(GameObject card) => Tap(card.GetComponent<UICart>().txt_NamePlayer.text);
+
+    /// <summary>Plays the player's side, its first playable card whenever it may play, until full time is shown.</summary>
+    public static void ToFullTime()
+    {
+        Assert.True(Until(() =>
+        {
+            GameObject card = Game.listCardPlayer.FirstOrDefault(c => c.GetComponent<UICart>().isUpCard);
+            if (GameController.isPlayerUpCard && card != null) TapCard(card);
+            return Game.btn_Home.activeInHierarchy;
+        }, 900));
+    }
+
+    /// <summary>Gives each side eleven won cards of one score, then lets full time come.</summary>
+    public static void EndWith(int playerScore, int aiScore)
+    {
+        Won(Game.listScorePlayer, 11, playerScore);
+        Won(Game.listScoreAI, 11, aiScore);
+        Game.turn = 19;
+        Assert.True(Until(() => Game.btn_Home.activeInHierarchy));
+    }
+
+    /// <summary>Moves count cards from the deck to a side's won cards, each set to that score.</summary>
+    public static void Won(List<GameObject> pile, int count, int score)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Game.listCard[0].GetComponent<UICart>().scoreCard = score;
+            pile.Add(Game.listCard[0]);
+            Game.listCard.RemoveAt(0);
+        }
     }
 }
