@@ -22,16 +22,7 @@ static class Program
             line = line.Trim();
             if (line == "") continue;
             if (float.TryParse(line, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
-            else if (line == "pause")
-            {
-                Engine.Send("OnApplicationFocus", false);
-                Engine.Send("OnApplicationPause", true);
-            }
-            else if (line == "resume")
-            {
-                Engine.Send("OnApplicationPause", false);
-                Engine.Send("OnApplicationFocus", true);
-            }
+            else if (line == "pause" || line == "resume") Scenes.Background(line == "pause");
             else if (Scenes.Find(line) is GameObject target) Scenes.Tap(target);
             else Console.WriteLine($"nothing on the screen is called \"{line}\"");
             Show();

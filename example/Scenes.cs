@@ -45,6 +45,13 @@ public static class Scenes
         Engine.Step();
     }
 
+    /// <summary>What a phone sends when the game goes to the background, or comes back from it.</summary>
+    public static void Background(bool away)
+    {
+        Engine.Send(away ? "OnApplicationFocus" : "OnApplicationPause", !away);
+        Engine.Send(away ? "OnApplicationPause" : "OnApplicationFocus", away);
+    }
+
     static void Menu()
     {
         SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();

@@ -1764,10 +1764,7 @@ public class GameController : MonoBehaviour
                     arg.Add("time", 0.4f);
                     arg.Add("loopType", "none");
                     iTween.MoveTo(listUpCards[i], arg);
-                    // Even-indexed cards are added to listScoreAI and parented to the squad of
-                    // whoever led further down. The list and the on-screen pile therefore differ
-                    // when the player led.
-                    listScoreAI.Add(listUpCards[i]);
+                    (playUpBefore == 0 ? listScorePlayer : listScoreAI).Add(listUpCards[i]);
                 }
                 else
                 {
@@ -1777,7 +1774,7 @@ public class GameController : MonoBehaviour
                     arg.Add("time", 0.4f);
                     arg.Add("loopType", "none");
                     iTween.MoveTo(listUpCards[i], arg);
-                    listScorePlayer.Add(listUpCards[i]);
+                    (playUpBefore == 0 ? listScoreAI : listScorePlayer).Add(listUpCards[i]);
                 }
             }
             yield return new WaitForSeconds(0.4f);
@@ -1841,28 +1838,11 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// The Quit* keys are cleared on pause and set on focus. Their meaning lies with the code that
-    /// reads them.
+    /// The Quit* keys are set on pause, which follows the loss of focus when the game goes to the
+    /// background, and cleared on focus, which follows the end of the pause when it comes back. The
+    /// bracket wipes a run whose key is still set.
     /// </summary>
     public void OnApplicationPause(bool pause)
-    {
-        switch (MenuController.mode)
-        {
-            case 0:
-                PlayerPrefs.SetInt("QuitMatchBeginer", 0);
-                break;
-            case 1:
-                PlayerPrefs.SetInt("QuitMatchAmautuer", 0);
-                break;
-            case 2:
-                PlayerPrefs.SetInt("QuitMatchStar", 0);
-                break;
-            case 3:
-                PlayerPrefs.SetInt("QuitMatchChampion", 0);
-                break;
-        }
-    }
-    public void OnApplicationFocus(bool focus)
     {
         switch (MenuController.mode)
         {
@@ -1877,6 +1857,24 @@ public class GameController : MonoBehaviour
                 break;
             case 3:
                 PlayerPrefs.SetInt("QuitMatchChampion", 1);
+                break;
+        }
+    }
+    public void OnApplicationFocus(bool focus)
+    {
+        switch (MenuController.mode)
+        {
+            case 0:
+                PlayerPrefs.SetInt("QuitMatchBeginer", 0);
+                break;
+            case 1:
+                PlayerPrefs.SetInt("QuitMatchAmautuer", 0);
+                break;
+            case 2:
+                PlayerPrefs.SetInt("QuitMatchStar", 0);
+                break;
+            case 3:
+                PlayerPrefs.SetInt("QuitMatchChampion", 0);
                 break;
         }
     }

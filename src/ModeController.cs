@@ -248,7 +248,7 @@ public class ModeController : MonoBehaviour
 
                 
 
-                // A match counter of 8 wraps back to 0 and is saved; every mode tests 8 here.
+                // A match counter of 8 wraps back to 0 and is saved; each mode tests its own match count here.
                 if(PlayerPrefs.GetInt("MatchBeginer", 0) == 8)
                 {
                     PlayerPrefs.SetInt("MatchBeginer", 0);
@@ -281,7 +281,7 @@ public class ModeController : MonoBehaviour
 
                 InstanceAIPlayer(12);
 
-                if (PlayerPrefs.GetInt("MatchAmautuer", 0) == 8)
+                if (PlayerPrefs.GetInt("MatchAmautuer", 0) == 12)
                 {
                     PlayerPrefs.SetInt("MatchAmautuer", 0);
                 }
@@ -307,7 +307,7 @@ public class ModeController : MonoBehaviour
 
                 InstanceAIPlayer(16);
 
-                if (PlayerPrefs.GetInt("MatchStar", 0) == 8)
+                if (PlayerPrefs.GetInt("MatchStar", 0) == 16)
                 {
                     PlayerPrefs.SetInt("MatchStar", 0);
                 }
@@ -333,7 +333,7 @@ public class ModeController : MonoBehaviour
 
                 InstanceAIPlayer(32);
 
-                if (PlayerPrefs.GetInt("MatchChampion", 0) == 8)
+                if (PlayerPrefs.GetInt("MatchChampion", 0) == 32)
                 {
                     PlayerPrefs.SetInt("MatchChampion", 0);
                 }
@@ -389,7 +389,7 @@ public class ModeController : MonoBehaviour
                 }
                 else if (PlayerPrefs.GetInt("MatchAmautuer", 0) >= 10)
                 {
-                    content.transform.position = new Vector3(-25.5f, content.transform.position.y, 0);
+                    content.transform.position = new Vector3(-42.5f, content.transform.position.y, 0);
                 }
 
                 break;
@@ -402,7 +402,7 @@ public class ModeController : MonoBehaviour
                 }
                 else if (PlayerPrefs.GetInt("MatchStar", 0) >= 14)
                 {
-                    content.transform.position = new Vector3(-25.5f, content.transform.position.y, 0);
+                    content.transform.position = new Vector3(-59.5f, content.transform.position.y, 0);
                 }
 
                 break;
@@ -410,14 +410,14 @@ public class ModeController : MonoBehaviour
             case 3:
 
                 // The Champion scroll runs until match 29; e.g. match 10 gives x = -42.5, and from
-                // 30 the offset returns to -25.5.
+                // 30 the offset is held at -127.5.
                 if (PlayerPrefs.GetInt("MatchChampion", 0) > 2 && PlayerPrefs.GetInt("MatchChampion", 0) < 30)
                 {
                     content.transform.position = new Vector3(-PlayerPrefs.GetInt("MatchChampion", 0) * 4.25f, content.transform.position.y, 0);
                 }
                 else if (PlayerPrefs.GetInt("MatchChampion", 0) >= 30)
                 {
-                    content.transform.position = new Vector3(-25.5f, content.transform.position.y, 0);
+                    content.transform.position = new Vector3(-127.5f, content.transform.position.y, 0);
                 }
                 break;
         }
