@@ -100,4 +100,25 @@ static class Play
             Game.listCard.RemoveAt(0);
         }
     }
+
+    /// <summary>Every card reads as a 70 of one country per place: deck, player's hand, AI's hand.</summary>
+    public static void Neutral()
+    {
+        foreach (GameObject card in Game.listCard) Set(card, "Deck", 70);
+        foreach (GameObject card in Game.listCardPlayer) Set(card, "Togo", 70);
+        foreach (GameObject card in Game.listCardAI) Set(card, "Mali", 70);
+    }
+
+    /// <summary>Lets the exchange run until it is settled, goes to penalties or offers the player a double.</summary>
+    public static string Outcome()
+    {
+        Assert.True(Until(() => Game.gob_Penati.activeSelf || GameController.isHideButtonPass ||
+            Game.listUpCards.Count == 0 && Game.listScorePlayer.Count + Game.listScoreAI.Count > 0));
+        if (Game.gob_Penati.activeSelf) return "penalty";
+        if (GameController.isHideButtonPass) return "double";
+        return Game.listScorePlayer.Count > 0 ? "player" : "ai";
+    }
+
+    /// <summary>Taps the first card of the hand that may be played.</summary>
+    public static void TapPlayable() => TapCard(Game.listCardPlayer.First(c => c.GetComponent<UICart>().isUpCard));
 }

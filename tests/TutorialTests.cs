@@ -9,17 +9,22 @@ public class TutorialTests
     {
         Play.Start();
         Play.ToMatch();
+        GameController game = Play.Game;
+        Assert.True(Play.Until(() => game.listCardPlayer.Count == 5));
+        Assert.All(game.listCardPlayer, c => Assert.Equal("Italia", c.GetComponent<UICart>().txt_Country.text));
         for (int clash = 0; clash < 10 && PlayerPrefs.GetInt("toturial", 0) == 0; clash++)
         {
             Assert.True(Play.Until(() => GameController.isPlayerUpCard && GameObject.FindGameObjectWithTag("arrowToturial") != null || PlayerPrefs.GetInt("toturial", 0) == 1));
             if (PlayerPrefs.GetInt("toturial", 0) == 1) break;
             Transform hint = Toturial.instance.tf_Toturial.transform;
             UICart card = Enumerable.Range(0, hint.childCount).Select(i => hint.GetChild(i).GetComponent<UICart>()).Last(c => c != null);
-            System.Console.WriteLine($"turn {GameController.instance.turn}: tap {card.txt_NamePlayer.text} {card.scoreCard}");
+            Assert.True(Toturial.instance.pn_BlackToturial.activeSelf);
             Play.Tap(card.txt_NamePlayer.text);
+            Assert.False(Toturial.instance.pn_BlackToturial.activeSelf);
         }
         Assert.Equal(1, PlayerPrefs.GetInt("toturial", 0));
-        Assert.Equal(6, GameController.instance.turn);
+        Assert.Equal(6, game.turn);
+        Assert.True(game.listScorePlayer.Count > game.listScoreAI.Count);
         Assert.Empty(Engine.errors);
     }
 }
