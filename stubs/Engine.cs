@@ -200,7 +200,7 @@ namespace UnityEngine
             {
                 o.transform.parent?.children.Remove(o.transform);
                 DestroyNow(o);
-                objects.Remove(o);
+                objects.RemoveAll(x => x.destroyed);
             }
             else if (obj is Component c)
             {
