@@ -213,13 +213,15 @@ public class Toturial : MonoBehaviour
         if (GameController.playUpBefore == 0)
         {
             yield return StartCoroutine(GameController.instance.EqualCard());
+            yield break;
         }
         else
         {
             GameController.isPlayerUpCard = true;
             GameController.doubleCardPlayer = false;
         }
-        // Tutorial hints appear only on turns 1 and 3; the turn 3 hint uses SetupTurn2.
+        // Where the AI led, the hint for turns 1 and 3 (SetupTurn2) is given here; after a reply
+        // EqualCard or Penalty has already given the next one.
         if (GameController.instance.turn == 1)
         {
             SetupTurn1();

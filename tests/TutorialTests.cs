@@ -19,12 +19,19 @@ public class TutorialTests
             Transform hint = Toturial.instance.tf_Toturial.transform;
             UICart card = Enumerable.Range(0, hint.childCount).Select(i => hint.GetChild(i).GetComponent<UICart>()).Last(c => c != null);
             Assert.True(Toturial.instance.pn_BlackToturial.activeSelf);
+            Assert.Equal(1, Arrows());
             Play.Tap(card.txt_NamePlayer.text);
             Assert.False(Toturial.instance.pn_BlackToturial.activeSelf);
         }
         Assert.Equal(1, PlayerPrefs.GetInt("toturial", 0));
         Assert.Equal(6, game.turn);
+        Assert.True(Play.Until(() => game.listCardPlayer.Count == 5));
+        Play.Wait(1);
+        Assert.Equal(0, Arrows());
+        Assert.All(game.listCardPlayer, c => Assert.Contains(c.transform.parent.gameObject, game.arr_Tf_CardPlayer));
         Assert.True(game.listScorePlayer.Count > game.listScoreAI.Count);
         Assert.Empty(Engine.errors);
     }
+
+    static int Arrows() => Engine.objects.Count(o => o.tag == "arrowToturial" && o.activeInHierarchy);
 }
