@@ -1166,7 +1166,7 @@ public class GameController : MonoBehaviour
                 {
                     case 0:
                         // Every player card of the led country stays playable. The flags are set
-                        // once per match, with a 0.5 s wait for each matching card.
+                        // once, after a 0.5 s wait, at the first matching card.
                         for (int i = 0; i < listCardPlayer.Count; i++)
                         {
                             if (listCardPlayer[i].GetComponent<UICart>().txt_Country.text.Equals(listUpCards[0].GetComponent<UICart>().txt_Country.text))
@@ -1176,6 +1176,7 @@ public class GameController : MonoBehaviour
                                 isAIUpCard = false;
                                 doubleCardPlayer = true;
                                 isHideButtonPass = true;
+                                break;
                             }
                         }
                         // No same-country card in the player's hand, so the AI takes both cards
@@ -1279,6 +1280,7 @@ public class GameController : MonoBehaviour
                                     isAIUpCard = false;
                                     doubleCardPlayer = true;
                                     isHideButtonPass = true;
+                                    break;
                                 }
                             }
                             if (doubleCardPlayer == false)

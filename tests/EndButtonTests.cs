@@ -42,6 +42,7 @@ public class EndButtonTests
         Play.Set(game.listCardAI[2], "Togo", 88);
         Play.Set(game.listCardPlayer[0], "Canada", 75);
         Play.Set(game.listCardPlayer[1], "Canada", 72);
+        Play.Set(game.listCardPlayer[2], "Canada", 71);
 
         Play.Tap("btn_Pass");
         Assert.True(GameController.isPlayerUpCard);
@@ -49,10 +50,14 @@ public class EndButtonTests
 
         Play.TapCard(game.listCardPlayer[0]);
         Assert.True(Play.Until(() => GameController.isHideButtonPass));
+        Assert.All(game.listCardPlayer, c => Assert.Equal(c.GetComponent<UICart>().txt_Country.text == "Canada", c.GetComponent<UICart>().isUpCard));
         Play.Wait(0.1f);
         Assert.True(game.btn_Pass.GetComponent<UnityEngine.UI.Button>().interactable);
         Play.Tap("btn_Pass");
         Assert.False(GameController.isHideButtonPass);
+        Assert.False(GameController.isPlayerUpCard);
+        Play.Wait(0.6f);
+        Assert.False(game.btn_Pass.GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.False(GameController.isPlayerUpCard);
         Assert.True(Play.Until(() => game.listUpCards.Count == 0));
         Assert.Equal(2, game.listScoreAI.Count);
