@@ -148,14 +148,13 @@ public class GameController : MonoBehaviour
         {
             if (i > 0)
             {
-                GameObject card;
-                card = Instantiate(cards, tf_cartsSum.transform.position, Quaternion.identity);
+                GameObject card = Instantiate(cards, tf_cartsSum.transform.position, Quaternion.identity);
                 card.transform.SetParent(tf_cartsSum.transform, true);
                 card.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
                 card.GetComponent<UICart>().img_Flag.sprite = spr_Country[0];
                 card.GetComponent<UICart>().img_HeadPlayer.sprite = spr_Country[i];
-                card.GetComponent<UICart>().txt_Score.text = (int.Parse(spr_Country[i].name.Substring(0, 2))).ToString();
-                card.GetComponent<UICart>().scoreCard = (int.Parse(spr_Country[i].name.Substring(0, 2)));
+                card.GetComponent<UICart>().txt_Score.text = int.Parse(spr_Country[i].name.Substring(0, 2)).ToString();
+                card.GetComponent<UICart>().scoreCard = int.Parse(spr_Country[i].name.Substring(0, 2));
                 card.GetComponent<UICart>().txt_NamePlayer.text = spr_Country[i].name.Substring(3);
                 // Shown as the card's position in the country, e.g. "3/7" when the array holds a
                 // flag and 7 players.
@@ -798,8 +797,7 @@ public class GameController : MonoBehaviour
                     // at least as high as the led card or shares its country. If none does, a
                     // random index is kept. The ranges are 4 cards in beginner, 5 in amateur, and
                     // the whole hand in the other modes.
-                    int random = Random.Range(0, 3);
-                    numberUpAI = random;
+                    numberUpAI = Random.Range(0, 3);
                     for (int i = 0; i < 4; i++)
                     {
                         if (listCardAI[i].GetComponent<UICart>().scoreCard >= listUpCards[0].GetComponent<UICart>().scoreCard)
@@ -818,15 +816,13 @@ public class GameController : MonoBehaviour
                 {
                     // Random index limits of 3, 5, 8 and 9 are below the hands of 5, 7, 9 and 9
                     // cards dealt per mode, so the index stays inside the hand.
-                    int rd = Random.Range(0, 3);
-                    numberUpAI = rd;
+                    numberUpAI = Random.Range(0, 3);
                 }
                 break;
             case 1:
                 if (playUpBefore == 0)
                 {
-                    int random = Random.Range(0, 5);
-                    numberUpAI = random;
+                    numberUpAI = Random.Range(0, 5);
                     for (int i = 0; i < 5; i++)
                     {
                         if (listCardAI[i].GetComponent<UICart>().scoreCard >= listUpCards[0].GetComponent<UICart>().scoreCard)
@@ -843,15 +839,13 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    int rd = Random.Range(0, 5);
-                    numberUpAI = rd;
+                    numberUpAI = Random.Range(0, 5);
                 }
                 break;
             case 2:
                 if (playUpBefore == 0)
                 {
-                    int random = Random.Range(0, 8);
-                    numberUpAI = random;
+                    numberUpAI = Random.Range(0, 8);
                     for (int i = 0; i < listCardAI.Count; i++)
                     {
                         if (listCardAI[i].GetComponent<UICart>().scoreCard >= listUpCards[0].GetComponent<UICart>().scoreCard)
@@ -868,15 +862,13 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    int rd = Random.Range(0, 8);
-                    numberUpAI = rd;
+                    numberUpAI = Random.Range(0, 8);
                 }
                 break;
             case 3:
                 if (playUpBefore == 0)
                 {
-                    int random = Random.Range(0, 9);
-                    numberUpAI = random;
+                    numberUpAI = Random.Range(0, 9);
                     for (int i = 0; i < listCardAI.Count; i++)
                     {
                         if (listCardAI[i].GetComponent<UICart>().scoreCard >= listUpCards[0].GetComponent<UICart>().scoreCard)
@@ -893,8 +885,7 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    int rd = Random.Range(0, 9);
-                    numberUpAI = rd;
+                    numberUpAI = Random.Range(0, 9);
                 }
                 break;
         }
