@@ -432,11 +432,11 @@ public class GameController : MonoBehaviour
         if (PlayerPrefs.GetInt("Sound", 1) == 1)
             SoundManager.Instance.refereeEndGame.Play();
         int _scorePlayer = listScorePlayer.Count;
-        int _scorepAI = listScoreAI.Count;
+        int _scoreAI = listScoreAI.Count;
         txt_ScorePlayer.text = _scorePlayer.ToString();
-        txt_ScoreAI.text = _scorepAI.ToString();
+        txt_ScoreAI.text = _scoreAI.ToString();
         // k1 and k2 cap how many cards are moved to the end-game panel at 11.
-        int k1 = _scorePlayer, k2 = _scorepAI;
+        int k1 = _scorePlayer, k2 = _scoreAI;
         if (k1 >= 11) k1 = 11;
         if (k2 >= 11) k2 = 11;
         switch (MenuController.mode)
@@ -541,8 +541,8 @@ public class GameController : MonoBehaviour
                 arrCardSquadPlayer[i].GetComponent<UICart>().notUpCard.SetActive(false);
                 _scorePlayer += arrCardSquadPlayer[i].GetComponent<UICart>().scoreCard;
                 txt_ScorePlayer.text = _scorePlayer.ToString();
-                _scorepAI += arrCardSquadAI[i].GetComponent<UICart>().scoreCard;
-                txt_ScoreAI.text = _scorepAI.ToString();
+                _scoreAI += arrCardSquadAI[i].GetComponent<UICart>().scoreCard;
+                txt_ScoreAI.text = _scoreAI.ToString();
                 arrCardSquadAI[i].GetComponent<UICart>().notUpCard.SetActive(false);
             }
             yield return new WaitForSeconds(0.25f);
@@ -571,7 +571,7 @@ public class GameController : MonoBehaviour
             }
             img_Resuft.enabled = true;
             btn_Home.SetActive(true);
-            if (_scorePlayer > _scorepAI)
+            if (_scorePlayer > _scoreAI)
             {
                 img_Resuft.sprite = sp_Win;
                 resuftGame = 2;
@@ -598,13 +598,13 @@ public class GameController : MonoBehaviour
                         }
                         break;
                     case 1:
-                        int matchAutuer = PlayerPrefs.GetInt("MatchAmautuer", 0);
-                        if (matchAutuer < 12)
+                        int matchAmautuer = PlayerPrefs.GetInt("MatchAmautuer", 0);
+                        if (matchAmautuer < 12)
                         {
-                            matchAutuer++;
-                            PlayerPrefs.SetInt("MatchAmautuer", matchAutuer);
+                            matchAmautuer++;
+                            PlayerPrefs.SetInt("MatchAmautuer", matchAmautuer);
                         }
-                        if (matchAutuer == 12)
+                        if (matchAmautuer == 12)
                         {
                             MenuController.instance.championMode[1] = PlayerPrefs.GetInt("championMode" + 1, 0);
                             MenuController.instance.championMode[1]++;
@@ -641,7 +641,7 @@ public class GameController : MonoBehaviour
                         break;
                 }
             }
-            else if (_scorePlayer < _scorepAI)
+            else if (_scorePlayer < _scoreAI)
             {
                 img_Resuft.sprite = sp_Lost;
                 btn_Next.SetActive(false);
@@ -686,13 +686,13 @@ public class GameController : MonoBehaviour
                     }
                     break;
                 case 1:
-                    int matchAutuer = PlayerPrefs.GetInt("MatchAmautuer", 0);
-                    if (matchAutuer < 12)
+                    int matchAmautuer = PlayerPrefs.GetInt("MatchAmautuer", 0);
+                    if (matchAmautuer < 12)
                     {
-                        matchAutuer++;
-                        PlayerPrefs.SetInt("MatchAmautuer", matchAutuer);
+                        matchAmautuer++;
+                        PlayerPrefs.SetInt("MatchAmautuer", matchAmautuer);
                     }
-                    if (matchAutuer == 12)
+                    if (matchAmautuer == 12)
                     {
                         MenuController.instance.championMode[1] = PlayerPrefs.GetInt("championMode" + 1, 0);
                         MenuController.instance.championMode[1]++;
