@@ -33,8 +33,6 @@ public class Loadding : MonoBehaviour
 
         while (!operation.isDone)
         {
-            float progress = Mathf.Clamp01(operation.progress);
-
             yield return null;
         }
     }

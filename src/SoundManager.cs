@@ -16,7 +16,7 @@ public class SoundManager : MonoBehaviour
             Instance = this;
             DontDestroyOnLoad(gameObject);
         }
-        else if (Instance != null)
+        else
         {
             // A later copy, such as one from reloading the menu scene, removes itself so the first
             // one stays the only instance.

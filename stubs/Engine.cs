@@ -74,11 +74,7 @@ namespace UnityEngine
             {
                 if (!b.destroyed && !b.awoken && b.gameObject.activeInHierarchy) Awaken(b);
             }
-            if (operation != null)
-            {
-                operation.progress = 1;
-                operation.isDone = true;
-            }
+            if (operation != null) operation.isDone = true;
         }
 
         /// <summary>

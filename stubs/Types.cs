@@ -129,7 +129,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone;
-        public float progress;
     }
 }
 
