@@ -97,11 +97,7 @@ public class Toturial : MonoBehaviour
             // The deck's last card is the default; it stands for i == 0 and the later rounds
             // override it.
             int indexAI = GameController.instance.listCard.Count - 1;
-            if (i == 0)
-            {
-                indexAI = GameController.instance.listCard.Count - 1;
-            }
-            else if (i == 1)
+            if (i == 1)
             {
                 indexAI = 13;
             }

@@ -80,11 +80,11 @@ public class UpCard : MonoBehaviour
     IEnumerator WaitUpCardsPlayer(Transform tf_UpCardPlayer)
     {
         Vector3 v_tfUpCardPlayer = tf_UpCardPlayer.transform.position;
-        // _tf is the hand slot; moving it to the card's current position makes the drawn card land
-        // where this one was.
-        Transform _tf = transform.parent;
-        _tf.position = transform.position;
-        gameObject.transform.position = _tf.transform.position;
+        // Moving the hand slot to the card's current position makes the drawn card land where this
+        // one was.
+        Transform tf_HandSlot = transform.parent;
+        tf_HandSlot.position = transform.position;
+        gameObject.transform.position = tf_HandSlot.transform.position;
         iTween.MoveTo(gameObject, iTween.Hash("position", v_tfUpCardPlayer, "easeType", "Linear", "time", 0.4f, "loopType", "none"));
         iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0.9f, 0.9f, 0.9f), "easeType", "Linear", "time", 0.4f, "loopType", "none"));
         // listUpCards keeps play order, and the scoring below depends on it. With the player
@@ -93,7 +93,7 @@ public class UpCard : MonoBehaviour
         GameController.instance.listUpCards.Add(gameObject);
         GameController.instance.listCardPlayer.Remove(gameObject);
         this.GetComponent<UICart>().isUpCard = false;
-        // Reparenting frees _tf for the replacement; like SetParent with true, setting parent
+        // Reparenting frees the hand slot for the replacement; like SetParent with true, setting parent
         // keeps the world position.
         transform.parent = tf_UpCardPlayer.transform;
         yield return new WaitForSeconds(0.75f);
@@ -113,8 +113,8 @@ public class UpCard : MonoBehaviour
             }
 
         }
-        GameController.instance.listCard[indexPlayer].transform.SetParent(_tf, true);
-        iTween.MoveTo(GameController.instance.listCard[indexPlayer], iTween.Hash("position", _tf.transform.position, "easeType", "Linear", "time", 0.4f, "loopType", "none"));
+        GameController.instance.listCard[indexPlayer].transform.SetParent(tf_HandSlot, true);
+        iTween.MoveTo(GameController.instance.listCard[indexPlayer], iTween.Hash("position", tf_HandSlot.transform.position, "easeType", "Linear", "time", 0.4f, "loopType", "none"));
         if (PlayerPrefs.GetInt("Sound", 1) == 1)
         {
             SoundManager.Instance.splitCards.Play();
